@@ -1,0 +1,10 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class AnimEvents : MonoBehaviour
+{
+    private void Die()
+    {
+        Destroy(transform.root.gameObject);
+    }
+}

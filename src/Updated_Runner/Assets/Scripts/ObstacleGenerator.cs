@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class ObstacleGenerator : MonoBehaviour
+{
+    public GameObject[] obstacles;
+    public Transform[] obstaclePoints;
+
+    private void Start()
+    {
+        foreach (Transform obstacle in obstaclePoints)
+        {
+            int rand = Random.Range(0, obstacles.Length);
+            GameObject newObstacle = Instantiate(obstacles[rand], obstacle.position, obstacle.rotation);
+            newObstacle.transform.parent = this.transform;
+        }
+    }
+}
