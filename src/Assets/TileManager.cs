@@ -73,9 +73,6 @@ public class TileManager : MonoBehaviour {
 					if(spawnedTiles[spawnedTiles.Count-1].name.Contains("Wall")){
 						groundLevel+=39;
 					}
-					if(wallTiles[nextTile].name.Contains("Floor")){
-						rightLevel += 40;
-					}
 				}
 			}
 			if (transform.position.x - spawnedTiles [0].transform.position.x > 60 || transform.position.y - spawnedTiles [0].transform.position.y > 60) {
