@@ -27,7 +27,15 @@ public static class Game
         return Player;
     }
 
+    public static string Boost(int seed = 1)
+    {
+        Begin(seed);
+        Host.Run("click Play");
+        Host.Run("wait 1.1");
+        return Host.Run("click Go");
+    }
+
     public static PlayerController Player => Object.FindObjectOfType<PlayerController>();
 
-    public static string[] Lines(string screen) => screen.Split('\n');
+    public static string[] Lines(string screen) => screen.TrimEnd('\n').Split('\n');
 }

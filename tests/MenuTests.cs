@@ -46,10 +46,7 @@ public class MenuTests
     [Fact]
     public void TapWhileGoShowsGivesTheStartBoost()
     {
-        Game.Begin();
-        Host.Run("click Play");
-        Host.Run("wait 1.1");
-        var screen = Host.Run("click Go");
+        var screen = Game.Boost();
         var player = Game.Player;
         Assert.Contains(Game.Lines(screen), l => l.StartsWith("heard Sounds: Boost"));
         Assert.True(player.enabled && PlayerController.boosting);
