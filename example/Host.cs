@@ -72,6 +72,12 @@ public static class Host
             var at = player.transform.position;
             screen.AppendLine($"player ({at.x:0.0}, {at.y:0.0}) boost {player.curBoost:0.00}" + (player.superSpeedObj.activeInHierarchy ? " super speed" : ""));
         }
+        var tiles = Object.FindObjectOfType<TileManager>();
+        screen.AppendLine("tiles " + string.Join(", ", tiles.spawnedTiles.Select(t => $"{t.name} ({t.transform.position.x:0}, {t.transform.position.y:0}) {t.transform.GetComponentsInChildren<Obstacle>().Length} crates")));
+        if (Fade.alphaVal > 0)
+        {
+            screen.AppendLine($"fade {Fade.alphaVal:0.00}");
+        }
         Engine.heard.ForEach(line => screen.AppendLine("heard " + line));
         Engine.heard.Clear();
         return screen.ToString();
