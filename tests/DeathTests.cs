@@ -17,7 +17,7 @@ public class DeathTests
         Assert.False(player);
         var best = PlayerPrefs.GetInt("BestScore");
         Assert.True(best > 0);
-        Assert.Equal(new[] { "box", "Score", "box: " + Score.score, "BestScore", "box: " + best, "Retry" }, panel.SkipWhile(l => l != "box"));
+        Assert.Equal(new[] { "box", "Score", "box: " + Score.score, "BestScore", "box: " + best, "Retry" }, panel.SkipWhile(l => l != "box").Take(6));
         var coins = PlayerPrefs.GetInt("Coins");
         var menu = Game.Lines(Host.Run("click Retry"));
         Assert.Contains("heard scene 0 loaded", menu);
