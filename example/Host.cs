@@ -33,11 +33,11 @@ public static class Host
             Engine.Frame();
             Engine.Frame();
         }
-        else if (words[0] == "touch" && words.Length == 3)
+        else if (words[0] == "touch")
         {
             var position = new Vector2(words[1] == "left" ? Screen.width / 4 : Screen.width * 3 / 4, Screen.height / 2);
             int frames = int.Parse(words[2]);
-            for (int i = 0; i <= frames && !Engine.quit; i++)
+            for (int i = 0; i <= frames; i++)
             {
                 var phase = i == 0 ? TouchPhase.Began : i < frames ? TouchPhase.Stationary : TouchPhase.Ended;
                 Input.touches = new[] { new Touch { phase = phase, position = position, fingerId = words[1] == "left" ? 0 : 1 } };
@@ -47,7 +47,7 @@ public static class Host
         }
         else if (words[0] == "wait")
         {
-            for (int i = 0; i < System.Math.Round(float.Parse(rest) / Time.deltaTime) && !Engine.quit; i++)
+            for (int i = 0; i < System.Math.Round(float.Parse(rest) / Time.deltaTime); i++)
             {
                 Engine.Frame();
             }
