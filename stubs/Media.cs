@@ -68,8 +68,18 @@ namespace UnityEngine
     public static class PlayerPrefs
     {
         public static string path = "PlayerPrefs.json";
+        static string loadedPath;
+        static Dictionary<string, string> prefs;
 
-        static Dictionary<string, string> Load() => File.Exists(path) ? JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(path)) : new Dictionary<string, string>();
+        static Dictionary<string, string> Load()
+        {
+            if (loadedPath != path)
+            {
+                prefs = File.Exists(path) ? JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(path)) : new Dictionary<string, string>();
+                loadedPath = path;
+            }
+            return prefs;
+        }
 
         public static string GetString(string key) => Load().GetValueOrDefault(key, "");
 
@@ -79,8 +89,7 @@ namespace UnityEngine
 
         public static void SetString(string key, string value)
         {
-            var prefs = Load();
-            prefs[key] = value;
+            Load()[key] = value;
             File.WriteAllText(path, JsonSerializer.Serialize(prefs));
         }
     }
