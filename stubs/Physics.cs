@@ -94,11 +94,11 @@ namespace UnityEngine
                 foreach (var solid in colliders.Where(c => !c.isTrigger && !c.moving && !own.isTrigger))
                 {
                     var overlap = Overlap(own, solid);
-                    var away = own.bounds.center - solid.bounds.center;
                     if (overlap.x <= 0 || overlap.y <= 0)
                     {
                         continue;
                     }
+                    var away = own.bounds.center - solid.bounds.center;
                     if (overlap.x < overlap.y)
                     {
                         body.transform.position += new Vector3(away.x < 0 ? -overlap.x : overlap.x, 0, 0);

@@ -128,9 +128,11 @@ namespace UnityEngine
 
         public Transform root => up == null ? this : up.root;
 
-        public Transform GetChild(int index) => Tree().Where(t => t.up == this).ElementAt(index);
+        IEnumerable<Transform> children => Engine.objects.Select(o => o.transform).Where(t => t.up == this);
 
-        internal IEnumerable<Transform> Tree() => Engine.objects.Select(o => o.transform).Where(t => t.up == this).SelectMany(t => t.Tree()).Prepend(this);
+        public Transform GetChild(int index) => children.ElementAt(index);
+
+        internal IEnumerable<Transform> Tree() => children.SelectMany(t => t.Tree()).Prepend(this);
     }
 
     public class Behaviour : Component
