@@ -326,6 +326,7 @@ public class PlayerController : Entity {
 		transform.GetChild(0).localEulerAngles = new Vector3(0, 90, 0);
 		FindObjectOfType<SoundMaker>().PlaySound(1);
 		dead = true;
+		boosting = false;
 		GetComponentInChildren<Animator>().SetTrigger("Death");
 	}
 }
