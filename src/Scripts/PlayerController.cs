@@ -30,7 +30,7 @@ public class PlayerController : Entity {
 	public bool startBoost = false;
 	int jumpFinger = 20;
 	int runFinger = 20;
-	float speedUpThing = 10;
+	float nextSpeedUpTime = 10;
 
 	// Use this for initialization
 	void Awake() {
@@ -50,8 +50,8 @@ public class PlayerController : Entity {
 			return;
 		}
 		timeSpentAlive += Time.smoothDeltaTime;
-		if (timeSpentAlive >= speedUpThing) {
-			speedUpThing += 10;
+		if (timeSpentAlive >= nextSpeedUpTime) {
+			nextSpeedUpTime += 10;
 			moveSpeed *= 1.1f;
 			if (GetComponentInChildren<Animator>().speed == 4f) {
 				movement = moveSpeed + 20;
@@ -60,10 +60,10 @@ public class PlayerController : Entity {
 				movement = moveSpeed;
 			}
 		}
-		if (boosting && !superSpeedObj.activeInHierarchy && !IsInvoking("FuckOff")) {
+		if (boosting && !superSpeedObj.activeInHierarchy && !IsInvoking("EndBoost")) {
 			superSpeedObj.SetActive(true);
 		}
-		else if (!boosting && superSpeedObj.activeInHierarchy || IsInvoking("FuckOff")) {
+		else if (!boosting && superSpeedObj.activeInHierarchy || IsInvoking("EndBoost")) {
 			superSpeedObj.SetActive(false);
 		}
 		for (int i = 0; i < Input.touchCount; i++) {
@@ -89,8 +89,8 @@ public class PlayerController : Entity {
 				if (Input.touches[i].phase == TouchPhase.Began) {
 
 					if (Input.touches[i].position.x > Screen.width / 2 && curBoost > 0) {
-						if (IsInvoking("FuckOff")) {
-							CancelInvoke("FuckOff");
+						if (IsInvoking("EndBoost")) {
+							CancelInvoke("EndBoost");
 						}
 						runFinger = Input.touches[i].fingerId;
 						FindObjectOfType<SoundMaker>().PlaySound(3);
@@ -111,14 +111,14 @@ public class PlayerController : Entity {
 						curBoost -= Time.smoothDeltaTime;
 						curBoost = Mathf.Clamp(curBoost, 0, boostMax);
 
-						if (curBoost <= 0 && !IsInvoking("Stahp")) {
+						if (curBoost <= 0 && !IsInvoking("SlowDown")) {
 							if (movement > moveSpeed) {
 								movement = moveSpeed;
 							}
 							GetComponentInChildren<Animator>().speed = 1;
 							runFinger = 20;
-							if (!IsInvoking("Stahp")) {
-								Invoke("FuckOff", 1);
+							if (!IsInvoking("SlowDown")) {
+								Invoke("EndBoost", 1);
 								FindObjectOfType<MusicManager>().GetComponent<AudioSource>().pitch = 1;
 							}
 						}
@@ -131,9 +131,9 @@ public class PlayerController : Entity {
 					}
 					GetComponentInChildren<Animator>().speed = 1;
 					runFinger = 20;
-					if (!IsInvoking("Stahp")) {
+					if (!IsInvoking("SlowDown")) {
 						FindObjectOfType<MusicManager>().GetComponent<AudioSource>().pitch = 1;
-						Invoke("FuckOff", 1);
+						Invoke("EndBoost", 1);
 
 					}
 
@@ -144,21 +144,21 @@ public class PlayerController : Entity {
 
 	}
 	public void StopBoost(float time) {
-		if (IsInvoking("Stahp")) {
-			CancelInvoke("Stahp");
+		if (IsInvoking("SlowDown")) {
+			CancelInvoke("SlowDown");
 		}
-		Invoke("Stahp", time);
+		Invoke("SlowDown", time);
 	}
-	void Stahp() {
+	void SlowDown() {
 
 		movement = moveSpeed;
 		FindObjectOfType<MusicManager>().GetComponent<AudioSource>().pitch = 1;
-		Invoke("FuckOff", 1);
+		Invoke("EndBoost", 1);
 	}
 	void EndStartBoost() {
 		startBoost = false;
 	}
-	void FuckOff() {
+	void EndBoost() {
 		FindObjectOfType<MusicManager>().GetComponent<AudioSource>().pitch = 1;
 		attacking = false;
 		boosting = false;
