@@ -23,7 +23,7 @@ public class TileManager : MonoBehaviour {
 		if (player) {
 			transform.position = player.transform.position;
 		}
-		SpawnShit ();
+		SpawnTiles ();
 	}
     void OnGUI()
     {
@@ -43,9 +43,9 @@ public class TileManager : MonoBehaviour {
            
         }
     }
-	void SpawnShit(){ // this is a custom function defined by us, not native.
+	void SpawnTiles(){ // this is a custom function defined by us, not native.
 		if (spawnedTiles [0].transform.position.x < transform.position.x) {
-			GameObject tiles = null;
+			GameObject tile = null;
 			if (spawnedTiles [spawnedTiles.Count - 1].name.Contains ("Floor")) {
 				if (transform.position.x > spawnedTiles [spawnedTiles.Count - 2].transform.position.x) {
 					nextTile = Random.Range (0, groundTiles.Length);
@@ -54,21 +54,21 @@ public class TileManager : MonoBehaviour {
 							rightLevel += 40;
 						}
 					}
-					tiles = Instantiate(groundTiles [nextTile], new Vector3 (rightLevel, groundLevel, 0), Quaternion.identity);
-					spawnedTiles.Add (tiles);
+					tile = Instantiate(groundTiles [nextTile], new Vector3 (rightLevel, groundLevel, 0), Quaternion.identity);
+					spawnedTiles.Add (tile);
 					if (groundTiles [nextTile].name.Contains ("Wall")) {
 						groundLevel += 39;
 					}
 				}
 			}
-			if (tiles == null && spawnedTiles [spawnedTiles.Count - 1].name.Contains ("Wall")) {
+			if (tile == null && spawnedTiles [spawnedTiles.Count - 1].name.Contains ("Wall")) {
 				if (transform.position.y > spawnedTiles [spawnedTiles.Count - 2].transform.position.y) {
 					nextTile = Random.Range (0, wallTiles.Length);
 					if(wallTiles[nextTile].name.Contains("Floor")){
 						rightLevel += 40;
 					}
-					tiles = Instantiate(wallTiles [nextTile], new Vector3 (rightLevel, groundLevel, 0), Quaternion.identity);
-					spawnedTiles.Add (tiles);
+					tile = Instantiate(wallTiles [nextTile], new Vector3 (rightLevel, groundLevel, 0), Quaternion.identity);
+					spawnedTiles.Add (tile);
 
 					if(spawnedTiles[spawnedTiles.Count-1].name.Contains("Wall")){
 						groundLevel+=39;
