@@ -17,7 +17,7 @@ public class HUD : MonoBehaviour
 
     private void OnGUI()
     {
-        AdjustShit();
+        AdjustBoostBar();
         GUI.skin = skin;
         skin.box.fontSize = Screen.height / 25;
         GUI.Box(new Rect(Screen.width - Screen.width / 6, 0, Screen.width / 6, Screen.height / 10), "Score: " + Score.score.ToString());
@@ -31,7 +31,7 @@ public class HUD : MonoBehaviour
         }
     }
 
-    private void AdjustShit()
+    private void AdjustBoostBar()
     {
         if (pC)
         {
