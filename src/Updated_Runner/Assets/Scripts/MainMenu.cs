@@ -23,7 +23,7 @@ public class MainMenu : MonoBehaviour
     public bool showingName;
     public string playerName;
 
-    string activeThingy = "Super";
+    string countdownStyle = "Super";
 
     public string[] mainButtons = { "Play", "Shop", "Quit" };
 
@@ -86,7 +86,7 @@ public class MainMenu : MonoBehaviour
         {
             if (!shopping && !starting)
             {
-                skin.label.alignment = TextAnchor.MiddleCenter; ;
+                skin.label.alignment = TextAnchor.MiddleCenter;
                 GUI.Label(new Rect(Screen.width - Screen.width / 6, Screen.height - Screen.height / 10, Screen.width / 6, Screen.height / 10), "Main Menu Music by -kestrel-");
                 skin.label.alignment = TextAnchor.MiddleLeft;
                 GUILayout.BeginArea(new Rect(Screen.width / 2 - Screen.width / 8, Screen.height / 4, Screen.width / 4, Screen.height));
@@ -140,7 +140,7 @@ public class MainMenu : MonoBehaviour
             }
             else if (starting)
             {
-                GUI.Box(new Rect(Screen.width / 4, Screen.height / 2, Screen.width / 2, (Screen.width / 2) / 3.5348837375640869f), string.Empty, activeThingy);
+                GUI.Box(new Rect(Screen.width / 4, Screen.height / 2, Screen.width / 2, (Screen.width / 2) / 3.5348837375640869f), string.Empty, countdownStyle);
             }
 
         }
@@ -166,7 +166,7 @@ public class MainMenu : MonoBehaviour
 
     private void Update()
     {
-        if(activeThingy == "Go")
+        if(countdownStyle == "Go")
         {
             if (starting)
             {
@@ -205,9 +205,9 @@ public class MainMenu : MonoBehaviour
         starting = true;
         FindObjectOfType<MusicManager>().PlaySound();
         yield return new WaitForSecondsRealtime(.5f);
-        activeThingy = "Run";
+        countdownStyle = "Run";
         yield return new WaitForSecondsRealtime(.5f);
-        activeThingy = "Go";
+        countdownStyle = "Go";
         yield return new WaitForSecondsRealtime(.75f);
         StartMove();
     }
