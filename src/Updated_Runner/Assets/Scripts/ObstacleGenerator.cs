@@ -7,10 +7,10 @@ public class ObstacleGenerator : MonoBehaviour
 
     private void Start()
     {
-        foreach (Transform obstacle in obstaclePoints)
+        foreach (Transform obstaclePoint in obstaclePoints)
         {
             int rand = Random.Range(0, obstacles.Length);
-            GameObject newObstacle = Instantiate(obstacles[rand], obstacle.position, obstacle.rotation);
+            GameObject newObstacle = Instantiate(obstacles[rand], obstaclePoint.position, obstaclePoint.rotation);
             newObstacle.transform.parent = this.transform;
         }
     }
